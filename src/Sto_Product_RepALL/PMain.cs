@@ -14,6 +14,16 @@ namespace Sto_Product_RepALL
 {
     public partial class PMain : FormPlugin
     {
+        double SetAGroup0Denominator, SetAGroup0Numerator, SetAGroup1Denominator, SetAGroup1Numerator;
+        double SetAGroup2Denominator, SetAGroup2Numerator, SetATotalDenominator, SetATotalNumerator;
+        double SetBGroup0Denominator, SetBGroup0Numerator, SetBGroup1Denominator, SetBGroup1Numerator;
+        double SetBGroup2Denominator, SetBGroup2Numerator, SetBTotalDenominator, SetBTotalNumerator;
+        double SetCGroup0Denominator, SetCGroup0Numerator, SetCGroup1Denominator, SetCGroup1Numerator;
+        double SetCGroup2Denominator, SetCGroup2Numerator, SetCTotalDenominator, SetCTotalNumerator;
+        double SetDGroup0Denominator, SetDGroup0Numerator, SetDGroup1Denominator, SetDGroup1Numerator;
+        double SetDGroup2Denominator, SetDGroup2Numerator, SetDTotalDenominator, SetDTotalNumerator;
+        double SetEGroup0Denominator, SetEGroup0Numerator, SetEGroup1Denominator, SetEGroup1Numerator;
+        double SetEGroup2Denominator, SetEGroup2Numerator, SetETotalDenominator, SetETotalNumerator;
         private void SyncFirstGridLeftCoord(object sender, EventArgs e)
         {
             for (int j = 0; j < FirstGrid.Views.Count; j++)

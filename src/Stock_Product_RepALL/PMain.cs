@@ -220,8 +220,8 @@ namespace Sto_Product_RepALL
             {
                 reportData.Tables[0].TableName = masterTableName;
                 reportData.Tables[1].TableName = detailTableName;
-                reportData.Tables[2].TableName = subTableName;
-                reportData.Tables[3].TableName = thirdTableName;
+                reportData.Tables[2].TableName = thirdTableName;
+                reportData.Tables[3].TableName = subTableName;
 
                 reportData.Relations.Add("REL_1", reportData.Tables[masterTableName].Columns["xID"], reportData.Tables[detailTableName].Columns["xID"]);
                 reportData.Relations.Add("REL_2", reportData.Tables[subTableName].Columns["xID"], reportData.Tables[detailTableName].Columns["xID"]);

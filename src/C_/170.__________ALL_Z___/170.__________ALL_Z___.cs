@@ -12,6 +12,13 @@ namespace Sto_Product_RepALL
     public partial class PMain : PluginInterface.FormPlugin
     {
         #region -----自訂彙總計算-----
+        double SalesCase0Base, SalesCase0Amount, SalesCase1Base, SalesCase1Amount;
+        double SalesCase2Base, SalesCase2Amount, SalesTotalBase, SalesTotalAmount;
+        double CostCase0Base, CostCase0Amount, CostCase1Base, CostCase1Amount;
+        double CostCase2Base, CostCase2Amount, CostTotalBase, CostTotalAmount;
+        double ProfitCase0Base, ProfitCase0Amount, ProfitCase1Base, ProfitCase1Amount;
+        double ProfitCase2Base, ProfitCase2Amount, ProfitTotalBase, ProfitTotalAmount;
+
         private void CalculateSalesSummary(object sender, DevExpress.Data.CustomSummaryEventArgs e)
         {
             int tag = Convert.ToInt32(((DevExpress.XtraGrid.GridSummaryItem)e.Item).Tag);
