@@ -68,17 +68,11 @@ namespace SqlServer
         /// <summary>Runs SQL text (one or more statements) on the database; returns the rows changed.</summary>
         public int Execute(string sql)
         {
-            int n = 0;
-            foreach (var r in Query(sql)) n += r.Count;
-            return n;
-        }
-
-        /// <summary>Runs SQL text and returns every statement's outcome (rows of queries included).</summary>
-        public List<StatementResult> Query(string sql)
-        {
             var results = new List<StatementResult>();
             Run(sql, null, results);
-            return results;
+            int n = 0;
+            foreach (var r in results) n += r.Count;
+            return n;
         }
 
         public void Stop() { Dispose(); }
