@@ -97,12 +97,6 @@ namespace DevExpress.XtraGrid.Columns
             list.Add(column);
             view.AttachColumn(column);
         }
-
-        public void AddRange(GridColumn[] columns)
-        {
-            foreach (var column in columns)
-                Add(column);
-        }
     }
 
     public class GridSummaryItemCollection
@@ -116,11 +110,6 @@ namespace DevExpress.XtraGrid.Columns
         public void Add(GridSummaryItem item)
         {
             list.Add(item);
-        }
-
-        public void AddRange(GridSummaryItem[] items)
-        {
-            list.AddRange(items);
         }
     }
 }
@@ -171,18 +160,9 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
     {
         readonly List<GridBand> list = new List<GridBand>();
 
-        public int Count => list.Count;
-
-        public GridBand this[int index] => list[index];
-
         public void Add(GridBand band)
         {
             list.Add(band);
-        }
-
-        public void AddRange(GridBand[] bands)
-        {
-            list.AddRange(bands);
         }
     }
 
@@ -200,12 +180,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         {
             Items.Add(column);
             column.OwnerBand = band;
-        }
-
-        public void AddRange(BandedGridColumn[] columns)
-        {
-            foreach (var column in columns)
-                Add(column);
         }
     }
 }

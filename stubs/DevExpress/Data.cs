@@ -52,10 +52,6 @@ namespace DevExpress.XtraGrid
 
     public class GridColumnSummaryItem : GridSummaryItem
     {
-        public GridColumnSummaryItem()
-        {
-        }
-
         public GridColumnSummaryItem(SummaryItemType summaryType, string fieldName, string displayFormat, object tag)
         {
             SummaryType = summaryType;

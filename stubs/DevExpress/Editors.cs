@@ -32,10 +32,7 @@ namespace DevExpress.XtraEditors
         {
             Controls.Add(picker);
             Size = new Size(120, picker.PreferredHeight);
-            picker.ValueChanged += (s, e) => EditValueChanged?.Invoke(this, EventArgs.Empty);
         }
-
-        public event EventHandler EditValueChanged;
 
         public object EditValue
         {

@@ -142,12 +142,6 @@ namespace DevExpress.XtraGrid
             view.GridControl = grid;
         }
 
-        public void AddRange(BaseView[] views)
-        {
-            foreach (var view in views)
-                Add(view);
-        }
-
         internal bool Contains(BaseView view) => list.Contains(view);
     }
 
