@@ -86,8 +86,6 @@ INSERT INTO [產品日報] ([日期], [xID], [warehouse_id], [內銷數量], [�
             Application.DoEvents();
         }
 
-        public string ExportFolder => Form.ExportFolder;
-
         public T Get<T>(string field) =>
             (T)typeof(PMain).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
 

@@ -123,7 +123,7 @@ namespace Sto_Product_RepALL.Tests
             {
                 Assert.Equal(expected[i].Item1, items[i].Text);
                 items[i].PerformClick();
-                string[] lines = File.ReadAllLines(Path.Combine(s.ExportFolder, expected[i].Item1 + ".xls"));
+                string[] lines = File.ReadAllLines(Path.Combine(s.Form.ExportFolder, expected[i].Item1 + ".xls"));
                 Assert.Contains(expected[i].Item2, lines[0].Split('\t'));
                 Assert.Equal(expected[i].Item3 + 1, lines.Length);
             }

@@ -55,12 +55,11 @@ namespace PluginInterface
         /// <summary>The grid's visible columns (by caption) and rows, tab-separated, to ExportFolder/title.xls.</summary>
         public void ToExcel(string title, GridControl grid)
         {
-            string folder = string.IsNullOrEmpty(ExportFolder) ? Environment.CurrentDirectory : ExportFolder;
-            Directory.CreateDirectory(folder);
+            Directory.CreateDirectory(ExportFolder);
             StringBuilder sb = new StringBuilder();
             foreach (string line in GridLines(grid))
                 sb.Append(line).Append("\r\n");
-            File.WriteAllText(Path.Combine(folder, title + ".xls"), sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(Path.Combine(ExportFolder, title + ".xls"), sb.ToString(), Encoding.UTF8);
         }
 
         /// <summary>A print preview of the title and the grid's visible rows: the page as it would print.</summary>
