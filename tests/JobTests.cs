@@ -47,6 +47,9 @@ namespace Sto_Product_RepALL.Tests
                     Assert.False(s.View(view).Columns[hidden].Visible, view + " " + hidden);
             }
             Assert.False(s.View("detailBandView").Columns["外銷單位成本"].Visible);
+            s.Click("refreshButton");
+            foreach (string view in new[] { "FirstGridView", "detailBandView", "SecondGridView" })
+                Assert.DoesNotContain("毛利率", FooterText(s, view));
         }, costRight: false);
 
         [Fact]
@@ -71,6 +74,8 @@ namespace Sto_Product_RepALL.Tests
             Assert.Equal(25.0, Footer(s, "ThirdGridView", "F5公式项数合计"));
             Assert.Equal(25.0, Footer(s, "subBandView", "F5公式项数合计"));
             Assert.Null(Footer(s, "ThirdGridView", "F7公式项数合计"));
+            s.Get<ComboBoxEdit>("periodCombo").SelectedIndex = 1;
+            Assert.Contains("合計毛利率: 24.44", FooterText(s, "SecondGridView"));
             s.Get<LookUpEdit>("GroupLookUp").SelectedIndex = 0;
             s.Click("searchButton");
             foreach (string view in new[] { "MasterBandedView", "DetailLevelView", "DetailBandedView" })
@@ -154,6 +159,8 @@ namespace Sto_Product_RepALL.Tests
         });
 
         static object Footer(Session s, string view, string field) => s.View(view).Columns[field].Summary[0].SummaryValue;
+
+        static string FooterText(Session s, string view) => Grid(s.View(view)).Parent.Controls.OfType<Label>().Single().Text;
 
         static DataGridView Grid(GridView view) =>
             (DataGridView)typeof(GridView).GetField("Grid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);

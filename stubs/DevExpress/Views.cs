@@ -199,6 +199,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (gridColumn.Visible != visible)
                     gridColumn.Visible = visible;
             }
+            ShowFooter();
             // Mono's DisplayIndex setter does not move columns and its scrolling walks columns by index, hidden
             // ones too: keep the columns in display order, hidden last (Mono keeps DisplayIndex and refuses -1).
             var order = Order.Concat(Enumerable.Range(0, Columns.Count).Select(i => Columns[i]).Except(Order))
@@ -242,7 +243,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         void CalculateSummaries()
         {
             summarizedRows = RowCount;
-            var parts = new List<string>();
             for (int i = 0; i < Columns.Count; i++)
             {
                 var column = Columns[i];
@@ -263,9 +263,19 @@ namespace DevExpress.XtraGrid.Views.Grid
                     e.RowHandle = -1;
                     CustomSummaryCalculate?.Invoke(this, e);
                     item.SummaryValue = e.TotalValue;
-                    parts.Add(column.HeaderText + ": " + item.FormatValue());
                 }
             }
+            ShowFooter();
+        }
+
+        // As in DevExpress, a summary sits in its column's footer cell: shown only while the column is visible.
+        void ShowFooter()
+        {
+            var parts = new List<string>();
+            foreach (var column in VisibleColumns)
+                for (int j = 0; j < column.Summary.Count; j++)
+                    if (column.Summary[j].SummaryType == SummaryItemType.Custom)
+                        parts.Add(column.HeaderText + ": " + column.Summary[j].FormatValue());
             footer.Text = string.Join("    ", parts);
             footer.Visible = parts.Count > 0;
         }
