@@ -216,7 +216,7 @@ namespace Sto_Product_RepALL
                 reportData.Tables[thirdTableName].Constraints.Clear();
             reportData.Tables.Clear();
             ShowLoading(this.LoadReportData);
-            if (reportData.Tables.Count > 2)
+            if (reportData.Tables.Count > 3)
             {
                 reportData.Tables[0].TableName = masterTableName;
                 reportData.Tables[1].TableName = detailTableName;
