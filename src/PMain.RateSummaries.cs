@@ -419,7 +419,7 @@ namespace Sto_Product_RepALL
                 sqlComm.Parameters.Add(StringResolver.bt(-999313261), SqlDbType.DateTime).Value = StartDate.EditValue;
                 sqlComm.Parameters.Add(StringResolver.bt(-999313155), SqlDbType.DateTime).Value = EndDate.EditValue;
                 sqlComm.Parameters.Add(StringResolver.bt(-999310286), SqlDbType.Int).Value = GroupLookUp.EditValue;
-                sqlComm.CommandText = EncodingProvider.ca().GetString(StringResolver.bt(-999310336), CultureInfo.GetCultureInfo(StringResolver.bt(-999313372)));
+                sqlComm.CommandText = Resources.ResourceManager.GetString(StringResolver.bt(-999310336), CultureInfo.GetCultureInfo(StringResolver.bt(-999313372)));
 
 
                 using (SqlDataAdapter sqlDa = new SqlDataAdapter(sqlComm))

@@ -178,7 +178,7 @@ namespace Sto_Product_RepALL
                 cn.Parameters.Add("倉庫代號", SqlDbType.VarChar, 200).Value = this.warehouseIds;
             }
 
-            cn.CommandText = EncodingProvider.ca().GetString("ReportQuery", CultureInfo.GetCultureInfo("zh-TW"));
+            cn.CommandText = Resources.ResourceManager.GetString("ReportQuery", CultureInfo.GetCultureInfo("zh-TW"));
 
             SqlDataAdapter da = new SqlDataAdapter(cn);
             try
