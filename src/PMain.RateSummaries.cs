@@ -370,47 +370,47 @@ namespace Sto_Product_RepALL
                 return;
             }
 
-            RebindReport();
+            RebindWarehouseReport();
         }
 
-        private void RebindReport()
+        private void RebindWarehouseReport()
         {
             MasterGrid.DataSource = null;
             MasterGrid.LevelTree.Nodes.Clear();
             DetailGrid.DataSource = null;
-            ReportData.Relations.Clear();
+            warehouseReportData.Relations.Clear();
 
-            if (ReportData.Tables.IndexOf(MasterTableName) >= 0)
+            if (warehouseReportData.Tables.IndexOf(warehouseMasterTableName) >= 0)
             {
-                ReportData.Tables[MasterTableName].Constraints.Clear();
+                warehouseReportData.Tables[warehouseMasterTableName].Constraints.Clear();
             }
 
-            if (ReportData.Tables.IndexOf(DetailTableName) >= 0)
+            if (warehouseReportData.Tables.IndexOf(warehouseDetailTableName) >= 0)
             {
-                ReportData.Tables[DetailTableName].Constraints.Clear();
+                warehouseReportData.Tables[warehouseDetailTableName].Constraints.Clear();
             }
 
-            ReportData.Tables.Clear();
-            ShowLoading(LoadReportData2);
+            warehouseReportData.Tables.Clear();
+            ShowLoading(LoadWarehouseReportData);
 
             //Master, Child Relation
-            if (ReportData.Tables.Count > 1)
+            if (warehouseReportData.Tables.Count > 1)
             {
-                ReportData.Tables[0].TableName = DetailTableName;
-                ReportData.Tables[1].TableName = MasterTableName;
+                warehouseReportData.Tables[0].TableName = warehouseDetailTableName;
+                warehouseReportData.Tables[1].TableName = warehouseMasterTableName;
 
-                ReportData.Relations.Add(StringResolver.bt(-999313291), ReportData.Tables[MasterTableName].Columns[StringResolver.bt(-999312926)],
-                                            ReportData.Tables[DetailTableName].Columns[StringResolver.bt(-999312926)]);
+                warehouseReportData.Relations.Add(StringResolver.bt(-999313291), warehouseReportData.Tables[warehouseMasterTableName].Columns[StringResolver.bt(-999312926)],
+                                            warehouseReportData.Tables[warehouseDetailTableName].Columns[StringResolver.bt(-999312926)]);
 
-                MasterGrid.DataSource = ReportData.Tables[MasterTableName];
-                DetailGrid.DataSource = ReportData.Tables[DetailTableName];
+                MasterGrid.DataSource = warehouseReportData.Tables[warehouseMasterTableName];
+                DetailGrid.DataSource = warehouseReportData.Tables[warehouseDetailTableName];
 
                 MasterGrid.LevelTree.Nodes.Add(StringResolver.bt(-999313291), DetailLevelView);
             }
         }
 
 
-        private void LoadReportData2()
+        private void LoadWarehouseReportData()
         {
             using (SqlCommand sqlComm = new SqlCommand(string.Empty, Conn))//SQL語法綁定參數
             {
@@ -426,7 +426,7 @@ namespace Sto_Product_RepALL
                 {
                     try
                     {
-                        sqlDa.Fill(ReportData);
+                        sqlDa.Fill(warehouseReportData);
                     }
                     catch (SqlException sqlEx)
                     {

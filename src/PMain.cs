@@ -23,9 +23,9 @@ namespace Sto_Product_RepALL
         string subTableName = "Table3";
         string warehouseIds = string.Empty;
         string lookupTableName = "tHEAD";
-        string MasterTableName = "dsReport";
-        string DetailTableName = "dstemp";
-        DataSet ReportData = new DataSet();
+        string warehouseMasterTableName = "dsReport";
+        string warehouseDetailTableName = "dstemp";
+        DataSet warehouseReportData = new DataSet();
         #endregion
 
         public PMain()
