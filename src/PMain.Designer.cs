@@ -40,36 +40,36 @@ namespace Sto_Product_RepALL
             this.summaryBand = new GridBand { Name = "summaryBand", Caption = "市場料號" };
             this.detailBand = new GridBand { Name = "detailBand", Caption = "市場料號" };
             this.nestedBand = new GridBand { Name = "nestedBand", Caption = "市場料號" };
-            this.FirstGridView = NewView("FirstGridView", summaryBand, 產品欄, 料號欄, 全部數字欄, 異動欄);
+            this.SalesGridView = NewView("SalesGridView", summaryBand, 產品欄, 料號欄, 全部數字欄, 異動欄);
             this.childBandView = NewView("bandedGridView4_1", nestedBand, 產品欄, new[] { "倉庫" }, 料號欄, 全部數字欄, 異動欄, 分數欄);
             this.detailBandView = NewView("detailBandView", detailBand, 產品欄, new[] { "倉庫" }, 料號欄, 全部數字欄, 異動欄, 分數欄);
-            this.ThirdGridView = NewView("ThirdGridView", null, new[] { "xID", "品名" }, 數字欄, 分數欄);
+            this.SummaryGridView = NewView("SummaryGridView", null, new[] { "xID", "品名" }, 數字欄, 分數欄);
             this.subBandView = NewView("bandedGridView6_1", null, 產品欄, new[] { "倉庫" }, 數字欄, 異動欄, 分數欄);
-            this.SecondGridView = NewView("SecondGridView", null, new[] { "項次", "類別名稱" }, 數字欄);
+            this.ProfitGridView = NewView("ProfitGridView", null, new[] { "項次", "類別名稱" }, 數字欄);
             this.thirdLevelBandView = NewView("bandedGridView5_1", null, 產品欄, 數字欄, 異動欄);
             this.MasterBandedView = NewView("MasterBandedView", null, new[] { "Other_Col", "品名" }, 數字欄, 分數欄);
             this.DetailLevelView = NewView("DetailLevelView", null, new[] { "Other_Col", "日期" }, 數字欄, 分數欄);
             this.DetailBandedView = NewView("DetailBandedView", null, new[] { "Other_Col", "日期" }, 數字欄, 分數欄);
 
             // 自訂彙總: 毛利率 = 毛利 / 金額, 分數 = 減分 / 得分
-            AddSummaries(FirstGridView, CalculateSalesSummary, "內部毛利率", "外銷毛利率", "內銷毛利率", "合計毛利率");
+            AddSummaries(SalesGridView, CalculateSalesSummary, "內部毛利率", "外銷毛利率", "內銷毛利率", "合計毛利率");
             AddSummaries(detailBandView, CalculateCostSummary, "內銷毛利率", "合計毛利率", "外銷毛利率", "內部毛利率");
-            AddSummaries(SecondGridView, CalculateProfitSummary, "內銷毛利率", "合計毛利率", "外銷毛利率", "內部毛利率");
-            AddSummaries(ThirdGridView, CalculateSetACustomSummary, 分數彙總欄);
+            AddSummaries(ProfitGridView, CalculateProfitSummary, "內銷毛利率", "合計毛利率", "外銷毛利率", "內部毛利率");
+            AddSummaries(SummaryGridView, CalculateSetACustomSummary, 分數彙總欄);
             AddSummaries(subBandView, CalculateSetBCustomSummary, 分數彙總欄);
             AddSummaries(MasterBandedView, CalculateSetCCustomSummary, 分數彙總欄);
             AddSummaries(DetailLevelView, CalculateSetDCustomSummary, 分數彙總欄);
             AddSummaries(DetailBandedView, CalculateSetECustomSummary, 分數彙總欄);
 
-            this.FirstGrid = NewGrid("FirstGrid", FirstGridView, childBandView);
+            this.SalesGrid = NewGrid("SalesGrid", SalesGridView, childBandView);
             this.CostGrid = NewGrid("CostGrid", detailBandView);
-            this.SummaryGrid = NewGrid("SummaryGrid", ThirdGridView, subBandView);
-            this.ProfitGrid = NewGrid("ProfitGrid", SecondGridView, thirdLevelBandView);
+            this.SummaryGrid = NewGrid("SummaryGrid", SummaryGridView, subBandView);
+            this.ProfitGrid = NewGrid("ProfitGrid", ProfitGridView, thirdLevelBandView);
             this.MasterGrid = NewGrid("MasterGrid", MasterBandedView, DetailLevelView);
             this.DetailGrid = NewGrid("DetailGrid", DetailBandedView);
-            this.FirstGridView.LeftCoordChanged += new EventHandler(this.SyncFirstGridLeftCoord);
-            this.ThirdGridView.LeftCoordChanged += new EventHandler(this.SyncThirdGridLeftCoord);
-            this.SecondGridView.LeftCoordChanged += new EventHandler(this.SyncSecondGridLeftCoord);
+            this.SalesGridView.LeftCoordChanged += new EventHandler(this.SyncSalesGridLeftCoord);
+            this.SummaryGridView.LeftCoordChanged += new EventHandler(this.SyncSummaryGridLeftCoord);
+            this.ProfitGridView.LeftCoordChanged += new EventHandler(this.SyncProfitGridLeftCoord);
 
             // 查詢條件
             this.StartDate = new DateEdit { Name = "StartDate", Width = 110 };
@@ -110,7 +110,7 @@ namespace Sto_Product_RepALL
             this.DetailGrid.Dock = DockStyle.Bottom;
             this.DetailGrid.Height = 220;
             this.reportTabs = new TabControl { Name = "reportTabs", Dock = DockStyle.Fill };
-            this.reportTabs.TabPages.Add(NewPage("銷貨", FirstGrid));
+            this.reportTabs.TabPages.Add(NewPage("銷貨", SalesGrid));
             this.reportTabs.TabPages.Add(NewPage("成本", CostGrid));
             this.reportTabs.TabPages.Add(NewPage("彙總", SummaryGrid));
             this.reportTabs.TabPages.Add(NewPage("毛利", ProfitGrid));
@@ -179,8 +179,8 @@ namespace Sto_Product_RepALL
             return page;
         }
 
-        private GridControl FirstGrid;
-        private BandedGridView FirstGridView;
+        private GridControl SalesGrid;
+        private BandedGridView SalesGridView;
         private BandedGridView childBandView;
         private GridBand summaryBand;
         private GridControl CostGrid;
@@ -188,10 +188,10 @@ namespace Sto_Product_RepALL
         private GridBand detailBand;
         private GridBand nestedBand;
         private GridControl SummaryGrid;
-        private BandedGridView ThirdGridView;
+        private BandedGridView SummaryGridView;
         private BandedGridView subBandView;
         private GridControl ProfitGrid;
-        private BandedGridView SecondGridView;
+        private BandedGridView ProfitGridView;
         private BandedGridView thirdLevelBandView;
         private GridControl MasterGrid;
         private BandedGridView MasterBandedView;

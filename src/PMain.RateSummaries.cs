@@ -317,7 +317,7 @@ namespace Sto_Product_RepALL
 
         private void PrintSalesGrid(object sender, EventArgs e)
         {
-            ShowPrint(FirstGrid, StringResolver.bt(-999309731));
+            ShowPrint(SalesGrid, StringResolver.bt(-999309731));
         }
 
         private void PrintCostGrid(object sender, EventArgs e)
@@ -339,7 +339,7 @@ namespace Sto_Product_RepALL
         //匯出
         private void ExportSalesToExcel(object sender, EventArgs e)
         {
-            ToExcel(StringResolver.bt(-999310112), FirstGrid);
+            ToExcel(StringResolver.bt(-999310112), SalesGrid);
         }
 
         //匯出

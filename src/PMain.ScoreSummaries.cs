@@ -24,33 +24,33 @@ namespace Sto_Product_RepALL
         double SetDGroup2Denominator, SetDGroup2Numerator, SetDTotalDenominator, SetDTotalNumerator;
         double SetEGroup0Denominator, SetEGroup0Numerator, SetEGroup1Denominator, SetEGroup1Numerator;
         double SetEGroup2Denominator, SetEGroup2Numerator, SetETotalDenominator, SetETotalNumerator;
-        private void SyncFirstGridLeftCoord(object sender, EventArgs e)
+        private void SyncSalesGridLeftCoord(object sender, EventArgs e)
         {
-            for (int j = 0; j < FirstGrid.Views.Count; j++)
+            for (int j = 0; j < SalesGrid.Views.Count; j++)
             {
-                if (FirstGrid.Views[j].Name == ("bandedGridView4_1"))
+                if (SalesGrid.Views[j].Name == ("bandedGridView4_1"))
                 {
-                    ((GridView)FirstGrid.Views[j]).LeftCoord = FirstGridView.LeftCoord;
+                    ((GridView)SalesGrid.Views[j]).LeftCoord = SalesGridView.LeftCoord;
                 }
             }
         }
-        private void SyncThirdGridLeftCoord(object sender, EventArgs e)
+        private void SyncSummaryGridLeftCoord(object sender, EventArgs e)
         {
             for (int j = 0; j < SummaryGrid.Views.Count; j++)
             {
                 if (SummaryGrid.Views[j].Name == ("bandedGridView6_1"))
                 {
-                    ((GridView)SummaryGrid.Views[j]).LeftCoord = ThirdGridView.LeftCoord;
+                    ((GridView)SummaryGrid.Views[j]).LeftCoord = SummaryGridView.LeftCoord;
                 }
             }
         }
-        private void SyncSecondGridLeftCoord(object sender, EventArgs e)
+        private void SyncProfitGridLeftCoord(object sender, EventArgs e)
         {
             for (int j = 0; j < ProfitGrid.Views.Count; j++)
             {
                 if (ProfitGrid.Views[j].Name == ("bandedGridView5_1"))
                 {
-                    ((GridView)ProfitGrid.Views[j]).LeftCoord = SecondGridView.LeftCoord;
+                    ((GridView)ProfitGrid.Views[j]).LeftCoord = ProfitGridView.LeftCoord;
                 }
             }
         }

@@ -40,9 +40,9 @@ namespace Sto_Product_RepALL
             clearButton.Image = (Image)_static.rm.GetObject("sbtprint.Image");
             searchButton.Image = (Image)_static.rm.GetObject("sbtprint.Image");
 
-            FirstGridView.KeyDown += OnViewKeyDown;
-            FirstGridView.CustomDrawCell += OnViewCustomDrawCell;
-            FirstGridView.LostFocus += OnViewLostFocus;
+            SalesGridView.KeyDown += OnViewKeyDown;
+            SalesGridView.CustomDrawCell += OnViewCustomDrawCell;
+            SalesGridView.LostFocus += OnViewLostFocus;
 
             childBandView.KeyDown += OnViewKeyDown;
             childBandView.CustomDrawCell += OnViewCustomDrawCell;
@@ -52,17 +52,17 @@ namespace Sto_Product_RepALL
             detailBandView.CustomDrawCell += OnViewCustomDrawCell;
             detailBandView.LostFocus += OnViewLostFocus;
 
-            ThirdGridView.KeyDown += OnViewKeyDown;
-            ThirdGridView.CustomDrawCell += OnViewCustomDrawCell;
-            ThirdGridView.LostFocus += OnViewLostFocus;
+            SummaryGridView.KeyDown += OnViewKeyDown;
+            SummaryGridView.CustomDrawCell += OnViewCustomDrawCell;
+            SummaryGridView.LostFocus += OnViewLostFocus;
 
             subBandView.KeyDown += OnViewKeyDown;
             subBandView.CustomDrawCell += OnViewCustomDrawCell;
             subBandView.LostFocus += OnViewLostFocus;
 
-            SecondGridView.KeyDown += OnViewKeyDown;
-            SecondGridView.CustomDrawCell += OnViewCustomDrawCell;
-            SecondGridView.LostFocus += OnViewLostFocus;
+            ProfitGridView.KeyDown += OnViewKeyDown;
+            ProfitGridView.CustomDrawCell += OnViewCustomDrawCell;
+            ProfitGridView.LostFocus += OnViewLostFocus;
 
             thirdLevelBandView.KeyDown += OnViewKeyDown;
             thirdLevelBandView.CustomDrawCell += OnViewCustomDrawCell;
@@ -198,8 +198,8 @@ namespace Sto_Product_RepALL
 
         private void ReloadGrids()
         {
-            this.FirstGrid.DataSource = null;
-            this.FirstGrid.LevelTree.Nodes.Clear();
+            this.SalesGrid.DataSource = null;
+            this.SalesGrid.LevelTree.Nodes.Clear();
             this.CostGrid.DataSource = null;
             this.SummaryGrid.DataSource = null;
             this.SummaryGrid.LevelTree.Nodes.Clear();
@@ -227,12 +227,12 @@ namespace Sto_Product_RepALL
                 reportData.Relations.Add("REL_2", reportData.Tables[subTableName].Columns["xID"], reportData.Tables[detailTableName].Columns["xID"]);
                 reportData.Relations.Add("REL_3", reportData.Tables[thirdTableName].Columns["項次"], reportData.Tables[masterTableName].Columns["項次"]);
 
-                this.FirstGrid.DataSource = reportData.Tables[masterTableName];
+                this.SalesGrid.DataSource = reportData.Tables[masterTableName];
                 this.CostGrid.DataSource = reportData.Tables[detailTableName];
                 this.SummaryGrid.DataSource = reportData.Tables[subTableName];
                 this.ProfitGrid.DataSource = reportData.Tables[thirdTableName];
 
-                this.FirstGrid.LevelTree.Nodes.Add("REL_1", this.childBandView);
+                this.SalesGrid.LevelTree.Nodes.Add("REL_1", this.childBandView);
                 this.SummaryGrid.LevelTree.Nodes.Add("REL_2", this.subBandView);
                 this.ProfitGrid.LevelTree.Nodes.Add("REL_3", this.thirdLevelBandView);
             }
@@ -245,12 +245,12 @@ namespace Sto_Product_RepALL
         private void ApplyColumnCaptions()
         {
             //先隱藏欄位
-            for (int i = 0; i < FirstGridView.Columns.Count; i++)
+            for (int i = 0; i < SalesGridView.Columns.Count; i++)
             {
-                if (FirstGridView.Columns[i].FieldName.Length > 9)
-                    if (FirstGridView.Columns[i].FieldName.Substring(0, 9) == "Other_Col")
+                if (SalesGridView.Columns[i].FieldName.Length > 9)
+                    if (SalesGridView.Columns[i].FieldName.Substring(0, 9) == "Other_Col")
                     {
-                        FirstGridView.Columns[i].VisibleIndex = -1;
+                        SalesGridView.Columns[i].VisibleIndex = -1;
                     }                  
             }
 
@@ -281,8 +281,8 @@ namespace Sto_Product_RepALL
             }
             for (int i = 0; i < reportData.Tables["dstemp"].Rows.Count; i++)
             {
-                FirstGridView.Columns["Other_Col" + (i + 1).ToString()].Caption = reportData.Tables["dstemp"].Rows[i]["英文"].ToString();
-                FirstGridView.Columns["Other_Col" + (i + 1).ToString()].VisibleIndex = i;
+                SalesGridView.Columns["Other_Col" + (i + 1).ToString()].Caption = reportData.Tables["dstemp"].Rows[i]["英文"].ToString();
+                SalesGridView.Columns["Other_Col" + (i + 1).ToString()].VisibleIndex = i;
                 childBandView.Columns["Other_Col" + (i + 1).ToString()].Caption = reportData.Tables["dstemp"].Rows[i]["英文"].ToString();
                 childBandView.Columns["Other_Col" + (i + 1).ToString()].VisibleIndex = i;
                 detailBandView.Columns["Other_Col" + (i + 1).ToString()].Caption = reportData.Tables["dstemp"].Rows[i]["英文"].ToString();

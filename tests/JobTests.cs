@@ -15,8 +15,8 @@ namespace Sto_Product_RepALL.Tests
     {
         static readonly string[] Views =
         {
-            "FirstGridView", "childBandView", "detailBandView", "ThirdGridView", "subBandView",
-            "SecondGridView", "thirdLevelBandView", "MasterBandedView", "DetailLevelView", "DetailBandedView"
+            "SalesGridView", "childBandView", "detailBandView", "SummaryGridView", "subBandView",
+            "ProfitGridView", "thirdLevelBandView", "MasterBandedView", "DetailLevelView", "DetailBandedView"
         };
         static readonly string[] Figures =
         {
@@ -29,7 +29,7 @@ namespace Sto_Product_RepALL.Tests
         {
             foreach (string view in Views)
                 Assert.All(Figures, f => Assert.False(s.View(view).Columns[f].Visible, view + " " + f));
-            Assert.False(s.View("FirstGridView").Columns["合計單價"].Visible);
+            Assert.False(s.View("SalesGridView").Columns["合計單價"].Visible);
             s.Get<ComboBoxEdit>("periodCombo").SelectedIndex = 1;
             foreach (string view in Views)
                 Assert.All(Figures, f => Assert.True(s.View(view).Columns[f].Visible, view + " " + f));
@@ -39,7 +39,7 @@ namespace Sto_Product_RepALL.Tests
         public void AmountModeWithoutTheCostRightHidesCostsAndProfits() => Session.With(s =>
         {
             s.Get<ComboBoxEdit>("periodCombo").SelectedIndex = 1;
-            foreach (string view in new[] { "FirstGridView", "SecondGridView", "MasterBandedView" })
+            foreach (string view in new[] { "SalesGridView", "ProfitGridView", "MasterBandedView" })
             {
                 Assert.True(s.View(view).Columns["內銷金額"].Visible);
                 Assert.True(s.View(view).Columns["合計數量"].Visible);
@@ -48,7 +48,7 @@ namespace Sto_Product_RepALL.Tests
             }
             Assert.False(s.View("detailBandView").Columns["外銷單位成本"].Visible);
             s.Click("refreshButton");
-            foreach (string view in new[] { "FirstGridView", "detailBandView", "SecondGridView" })
+            foreach (string view in new[] { "SalesGridView", "detailBandView", "ProfitGridView" })
                 Assert.DoesNotContain("毛利率", FooterText(s, view));
         }, costRight: false);
 
@@ -64,33 +64,33 @@ namespace Sto_Product_RepALL.Tests
         public void FootersGiveProfitRatesAndScoreRatios() => Session.With(s =>
         {
             s.Click("refreshButton");
-            foreach (string view in new[] { "FirstGridView", "detailBandView", "SecondGridView" })
+            foreach (string view in new[] { "SalesGridView", "detailBandView", "ProfitGridView" })
             {
                 Assert.Equal(450 * 100 / 2100.0, (double)Footer(s, view, "內銷毛利率"), 6);
                 Assert.Equal(40.0, (double)Footer(s, view, "外銷毛利率"), 6);
                 Assert.Equal(10.0, (double)Footer(s, view, "內部毛利率"), 6);
                 Assert.Equal(660 * 100 / 2700.0, (double)Footer(s, view, "合計毛利率"), 6);
             }
-            Assert.Equal(25.0, Footer(s, "ThirdGridView", "F5公式项数合计"));
+            Assert.Equal(25.0, Footer(s, "SummaryGridView", "F5公式项数合计"));
             Assert.Equal(25.0, Footer(s, "subBandView", "F5公式项数合计"));
-            Assert.Null(Footer(s, "ThirdGridView", "F7公式项数合计"));
+            Assert.Null(Footer(s, "SummaryGridView", "F7公式项数合计"));
             s.Get<ComboBoxEdit>("periodCombo").SelectedIndex = 1;
-            Assert.Contains("合計毛利率: 24.44", FooterText(s, "SecondGridView"));
+            Assert.Contains("合計毛利率: 24.44", FooterText(s, "ProfitGridView"));
             s.Get<LookUpEdit>("GroupLookUp").SelectedIndex = 0;
             s.Click("searchButton");
             foreach (string view in new[] { "MasterBandedView", "DetailLevelView", "DetailBandedView" })
                 Assert.Equal(20.0, Footer(s, view, "F5公式项数合计"));
             s.ChooseWarehouses("C");
             s.Click("refreshButton");
-            Assert.Null(Footer(s, "FirstGridView", "外銷毛利率"));
-            Assert.Equal(50.0, Footer(s, "FirstGridView", "內銷毛利率"));
+            Assert.Null(Footer(s, "SalesGridView", "外銷毛利率"));
+            Assert.Equal(50.0, Footer(s, "SalesGridView", "內銷毛利率"));
         });
 
         [Fact]
         public void CtrlCCopiesTheSelectedCells() => Session.With(s =>
         {
             s.Click("refreshButton");
-            GridView view = s.View("FirstGridView");
+            GridView view = s.View("SalesGridView");
             foreach (int row in new[] { 0, 2 })
                 foreach (string field in new[] { "品名", "xID" })
                     view.SelectCell(row, view.Columns[field]);
@@ -104,7 +104,7 @@ namespace Sto_Product_RepALL.Tests
         {
             s.Form.ClientSize = new Size(2400, 600);
             s.Click("refreshButton");
-            GridView view = s.View("FirstGridView");
+            GridView view = s.View("SalesGridView");
             view.SelectCell(1, view.Columns["xID"]);
             Assert.Equal(Color.PaleGreen.ToArgb(), CellColour(view, 0, "請領"));
             Assert.Equal(Color.FromArgb(255, 192, 192).ToArgb(), CellColour(view, 0, "事務_退料"));
@@ -147,7 +147,7 @@ namespace Sto_Product_RepALL.Tests
         {
             s.Get<ComboBoxEdit>("periodCombo").SelectedIndex = 1;
             s.Click("refreshButton");
-            string[][] pairs = { new[] { "FirstGridView", "childBandView" }, new[] { "ThirdGridView", "subBandView" }, new[] { "SecondGridView", "thirdLevelBandView" } };
+            string[][] pairs = { new[] { "SalesGridView", "childBandView" }, new[] { "SummaryGridView", "subBandView" }, new[] { "ProfitGridView", "thirdLevelBandView" } };
             for (int i = 0; i < pairs.Length; i++)
             {
                 s.Get<TabControl>("reportTabs").SelectedIndex = new[] { 0, 2, 3 }[i];

@@ -19,7 +19,7 @@ namespace Sto_Product_RepALL.Tests
             LookUpEdit lookUp = s.Get<LookUpEdit>("GroupLookUp");
             Assert.Equal(new[] { "成品倉", "原料倉", "外包倉" }, lookUp.Items.Cast<string>());
             Assert.Null(lookUp.EditValue);
-            foreach (string view in new[] { "FirstGridView", "childBandView", "detailBandView" })
+            foreach (string view in new[] { "SalesGridView", "childBandView", "detailBandView" })
             {
                 Assert.Equal("US", s.View(view).Columns["Other_Col1"].Caption);
                 Assert.Equal("EU", s.View(view).Columns["Other_Col2"].Caption);
@@ -31,13 +31,13 @@ namespace Sto_Product_RepALL.Tests
         public void RefreshFillsTheFourGridsForAllWarehouses() => Session.With(s =>
         {
             s.Click("refreshButton");
-            Assert.Equal(new object[] { "P1", "P2", "P3" }, Column(s, "FirstGridView", "xID"));
-            Assert.Equal(new object[] { 1400.0, 600.0, 100.0 }, Column(s, "FirstGridView", "內銷金額"));
-            Assert.Equal("P1-US", s.View("FirstGridView").GetRowCellValue(0, "Other_Col1"));
+            Assert.Equal(new object[] { "P1", "P2", "P3" }, Column(s, "SalesGridView", "xID"));
+            Assert.Equal(new object[] { 1400.0, 600.0, 100.0 }, Column(s, "SalesGridView", "內銷金額"));
+            Assert.Equal("P1-US", s.View("SalesGridView").GetRowCellValue(0, "Other_Col1"));
             Assert.Equal(new object[] { "原料倉", "成品倉" }, Column(s, "childBandView", "倉庫"));
             Assert.Equal(4, s.View("detailBandView").RowCount);
-            Assert.Equal(new object[] { 2600.0, 100.0 }, Column(s, "SecondGridView", "合計金額"));
-            Assert.Equal(new object[] { 1400.0, 600.0, 100.0 }, Column(s, "ThirdGridView", "內銷金額"));
+            Assert.Equal(new object[] { 2600.0, 100.0 }, Column(s, "ProfitGridView", "合計金額"));
+            Assert.Equal(new object[] { 1400.0, 600.0, 100.0 }, Column(s, "SummaryGridView", "內銷金額"));
         });
 
         [Fact]
@@ -46,8 +46,8 @@ namespace Sto_Product_RepALL.Tests
             s.ChooseWarehouses("A", "C");
             s.Get<DateEdit>("StartDate").EditValue = DateTime.Today.AddDays(-2);
             s.Click("refreshButton");
-            Assert.Equal(new object[] { "P1", "P3" }, Column(s, "FirstGridView", "xID"));
-            Assert.Equal(new object[] { 1000.0, 100.0 }, Column(s, "FirstGridView", "內銷金額"));
+            Assert.Equal(new object[] { "P1", "P3" }, Column(s, "SalesGridView", "xID"));
+            Assert.Equal(new object[] { 1000.0, 100.0 }, Column(s, "SalesGridView", "內銷金額"));
             Assert.Equal(new object[] { "成品倉", "外包倉" }, Column(s, "detailBandView", "倉庫"));
         });
 
@@ -88,7 +88,7 @@ namespace Sto_Product_RepALL.Tests
             s.Click("refreshButton");
             Assert.StartsWith("檔案內SQL有誤請檢查!!\r\n", s.Form.ErrMsg);
             Assert.Contains("類別", s.Form.ErrMsg);
-            Assert.Null(s.Get<GridControl>("FirstGrid").DataSource);
+            Assert.Null(s.Get<GridControl>("SalesGrid").DataSource);
         });
 
         [Fact]
@@ -107,8 +107,8 @@ namespace Sto_Product_RepALL.Tests
             foreach (string band in new[] { "summaryBand", "detailBand", "nestedBand" })
                 Assert.False(s.Get<GridBand>(band).Visible);
             s.Click("refreshButton");
-            Assert.Equal(3, s.View("FirstGridView").RowCount);
-            Assert.DoesNotContain(s.View("FirstGridView").VisibleColumns, c => c.FieldName.StartsWith("Other_Col"));
+            Assert.Equal(3, s.View("SalesGridView").RowCount);
+            Assert.DoesNotContain(s.View("SalesGridView").VisibleColumns, c => c.FieldName.StartsWith("Other_Col"));
         }, data: Session.Seed);
 
         internal static object[] Column(Session s, string view, string field) =>
